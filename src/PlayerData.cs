@@ -177,11 +177,22 @@ public class PlayerData
 	
 	public static void writeHistory(int dieType, int days, int drawCount, int SSRCount)
 	{
-
+		historyList.Add(dieType + "_" + days + "_" + drawCount + "_" + SSRCount);
+		ES2Writer historyWriter = ES2Writer.Create("history.txt");
+		historyWriter.Write(historyList, "history");
+		historyWriter.Save();
+		historyWriter.Dispose();
 	}
 
 	public static void loadHistory()
 	{
+		historyList = new List<string>();
+		if (ES2.Exists("history.txt"))
+		{
+			ES2Reader reader = ES2Reader.Create("history.txt");
+			historyList = reader.ReadList<string>("history");
+			reader.Dispose();
+		}
 	}
 	/// <summary>
 	/// 重置(創建新遊戲)

@@ -94,7 +94,7 @@ public class UIGameMain : MonoBehaviour, I_UIPanel
 		}
 		daysTxt.text = pd.days + "";
 		moneyTxt.text = pd.money + "";
-		if (pd.disease != PlayerData.eDisease.none) {
+		if (pd.disease != PlayerData.eDisease.normal) {
 			SoundMgr.instance.bgm.pitch = 0.5f;
 			healtTxt.text = "<color=#ff0000>" + LocalizationManager.GetTermTranslation (pd.disease.ToString ()) + "</color>";
 		} else {
@@ -170,6 +170,26 @@ public class UIGameMain : MonoBehaviour, I_UIPanel
 		animator.CrossFade ("FadeInOut", 0f);
 		SoundMgr.instance.bgm.DOFade (0.5f, 0.5f);
 		SoundMgr.instance.playEft ("sfx/btn");
+	}
+
+	/// <summary>
+	/// 下一天(FadeInOut动画事件)
+	/// </summary>
+	public void onNextDay ()
+	{
+		int bonus = pd.turnEnd ();
+		if (bonus == -1) {
+			delayToDie ();
+			return;
+		}
+		pd.turnStart ();
+		refreshStore ();
+		updatePlayerState ();
+		showTip (string.Format (LocalizationManager.GetTermTranslation ("tip_bonus"), bonus));
+		if (msgDc.ContainsKey (PlayerData.SICK)) {
+			alert (LocalizationManager.GetTermTranslation ("tip_sick"));
+		}
+		msgDc.Clear ();
 	}
 
 	/// <summary>
