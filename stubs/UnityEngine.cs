@@ -268,16 +268,13 @@ namespace UnityEngine
 		public float volume = 1f;
 		public AudioClip clip;
 		public bool loop;
-		public bool isPlaying;
 
 		public void Play ()
 		{
-			isPlaying = true;
 		}
 
 		public void Stop ()
 		{
-			isPlaying = false;
 		}
 
 		public void PlayOneShot (AudioClip clip)
