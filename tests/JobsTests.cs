@@ -44,6 +44,15 @@ public class JobsTests : GameTest
 	}
 
 	[Fact]
+	public void fallingSickOnANewDayIsAlerted ()
+	{
+		UnityEngine.Random.InitState (53);
+		Host host = play ();
+		Assert.Contains ("info: You fell sick.", host.run ("next"));
+		Assert.NotEqual (PlayerData.eDisease.normal, PlayerData.instance.disease);
+	}
+
+	[Fact]
 	public void itemsRaiseTheirStatOrAlertWhenMissing ()
 	{
 		Host host = play ();
