@@ -46,8 +46,9 @@ public class Host
 		main.geniusTxtAry = new Text[3];
 		for (int i = 0; i < 3; i++) {
 			Text txt = main.geniusTxtAry [i] = text (g, "genius");
-			buttons ["genius " + (i + 1)] = new [] { txt.gameObject.AddComponent<Button> () };
-			buttons ["genius " + (i + 1)] [0].onClick.AddListener (() => main.showGeniusDes (txt));
+			Button btn = txt.gameObject.AddComponent<Button> ();
+			btn.onClick.AddListener (() => main.showGeniusDes (txt));
+			buttons ["genius " + (i + 1)] = new [] { btn };
 		}
 		main.invObj = add (g, "inv").transform;
 		for (int i = 0; i < 12; i++) {
