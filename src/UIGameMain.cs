@@ -44,14 +44,14 @@ public class UIGameMain : MonoBehaviour, I_UIPanel
 		tipsSSRObj.SetActive (false);
 		gameObject.SetActive (false);
 		if (pd != null) {
-			pd.dispatcher.removeListener ("PlayerData_Sick", tipDisease);
+			pd.dispatcher.removeListener (PlayerData.SICK, tipDisease);
 		}
 	}
 
 	void I_UIPanel.initData ()
 	{
 		pd = PlayerData.instance;
-		pd.dispatcher.addListener ("PlayerData_Sick", tipDisease);
+		pd.dispatcher.addListener (PlayerData.SICK, tipDisease);
 
 		pd.getChance ();
 		initGenius ();
