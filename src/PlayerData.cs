@@ -719,7 +719,7 @@ public class PlayerData
 		{
 			string curr = CardData.getInfo(i) + ": ";
 
-			string chanceStr = ((float)cardWeight[i] / (float)sum * 100f).ToString("F2") + '%';
+			string chanceStr = ((float)cardWeight[i] / sum * 100f).ToString("F2") + '%';
 			curr += chanceStr;
 			str += curr + "\n";
 			chanceAry[i] = chanceStr;
@@ -951,7 +951,6 @@ public class TradeSystem
 
     public Dictionary<int, int> getPrice()
     {
-        string priceStr = "售出价格:\n";
         Dictionary<int, int> priceDc = new Dictionary<int, int>();
         foreach (int key in todayPriceDc.Keys)
         {
@@ -973,8 +972,6 @@ public class TradeSystem
 
     public int getPrice(int cardID)
     {
-        int oldPrice = (int)(CardData.basePriceDc[cardID] * todayPriceDc[cardID]);
-
         return (int)(CardData.basePriceDc[cardID] * todayPriceDc[cardID]);
     }
 }

@@ -64,7 +64,7 @@ public class UIGameOver : MonoBehaviour, I_UIPanel
 		if (PlayerData.instance.drawCount == 0) {
 			per.text = "0%";
 		} else {
-			per.text = (float)PlayerData.instance.inv.getCount (5) / (float)PlayerData.instance.drawCount * 100f + "%";
+			per.text = (float)PlayerData.instance.inv.getCount (5) / PlayerData.instance.drawCount * 100f + "%";
 		}
 		updateFateSand (null);
 
