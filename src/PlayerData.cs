@@ -279,9 +279,9 @@ public class PlayerData
 		if (card == 5)//SSR
 		{
 			GData.ssrCount++;
-			float getF = FateGearData.fateData.earnMoney / 10f;
-			tempRmoney += getF;
-			GData.addMoney(getF);
+			float fatesand = FateGearData.fateData.earnMoney / 10f;
+			tempRmoney += fatesand;
+			GData.addMoney(fatesand);
 			if (mindState == eMindState.crazy)
 			{
 				inv.Add(card, 1);
@@ -699,9 +699,9 @@ public class PlayerData
     /// </summary>
     public int dailyBonus()
     {
-        int money = Random.Range(72, 112) + genius.moneyBonus;
-        this.money += money;
-        return money;
+        int bonus = Random.Range(72, 112) + genius.moneyBonus;
+        money += bonus;
+        return bonus;
     }
 
 	/// <summary>
@@ -730,33 +730,33 @@ public class PlayerData
 	/// 增加卡片權重
 	/// </summary>
 	/// <param name="cardID"></param>
-	/// <param name="value1"></param>
-	public void increaseCardWeight(int cardID, int value1)
+	/// <param name="value"></param>
+	public void increaseCardWeight(int cardID, int value)
 	{
-		cardWeight[cardID] += value1;
+		cardWeight[cardID] += value;
 		if (cardWeight[cardID] < 0)
 		{
 			cardWeight[cardID] = 0;
 		}
 		if (cardWeight[0] > 168 * 0.33f)
 		{
-			cardWeight[0] -= value1;
+			cardWeight[0] -= value;
 		}
 		else if (cardWeight[1] > 97 * 0.33f)
 		{
-			cardWeight[1] -= value1;
+			cardWeight[1] -= value;
 		}
 		else if (cardWeight[2] > 65 * 0.33f)
 		{
-			cardWeight[2] -= value1;
+			cardWeight[2] -= value;
 		}
 		else if (cardWeight[3] > 48 * 0.33f)
 		{
-			cardWeight[3] -= value1;
+			cardWeight[3] -= value;
 		}
 		else if (cardWeight[4] > 32 * 0.33f)
 		{
-			cardWeight[4] -= value1;
+			cardWeight[4] -= value;
 		}
 	}
 	/// <summary>

@@ -303,21 +303,21 @@ public class UIGameMain : MonoBehaviour, I_UIPanel
 	public void showSellStore (GameObject obj)
 	{
 		showObj (obj);
-		Dictionary<int, int> cardDc = pd.tradeSys.getPrice ();
-		Dictionary<int, int> cardDc2 = pd.tradeSys.getTomorrowPrice ();
+		Dictionary<int, int> priceDc = pd.tradeSys.getPrice ();
+		Dictionary<int, int> tomorrowPriceDc = pd.tradeSys.getTomorrowPrice ();
 		int saleIndex = 0;
 
-		foreach (int cardID in cardDc.Keys) {
+		foreach (int cardID in priceDc.Keys) {
 			//商品名字
 			cardSellObjs [saleIndex].transform.FindChild ("card1").GetComponent<Text> ().text = "<color=#FBE637FF>" + CardData.getInfo (cardID,false) + "</color>";
 
 			//商品价格1
-			int price = cardDc [cardID];
+			int price = priceDc [cardID];
 			int cardID2 = cardID;
 			cardSellObjs [saleIndex].transform.FindChild ("card1/Text (1)").GetComponent<Text> ().text = LocalizationManager.GetTermTranslation ("price") + price;
 
 			//商品价格2
-			cardSellObjs [saleIndex].transform.FindChild ("card1/tomorrow").GetComponent<Text> ().text = LocalizationManager.GetTermTranslation ("tomorrow_price") + cardDc2 [cardID];
+			cardSellObjs [saleIndex].transform.FindChild ("card1/tomorrow").GetComponent<Text> ().text = LocalizationManager.GetTermTranslation ("tomorrow_price") + tomorrowPriceDc [cardID];
 			cardSellObjs [saleIndex].transform.FindChild ("card1/tomorrow").gameObject.SetActive (false);
 
 			//添加卖出事件
@@ -433,8 +433,8 @@ public class UIGameMain : MonoBehaviour, I_UIPanel
 			delegate {
 				GameObject.Destroy (go);
 			});
-		var showObj = go.transform.GetChild (0);
-		showObj.DOScale (new Vector3 (0.5f, 0.5f, 1f), 0.3f).From ().SetEase (Ease.OutBack);
+		var content = go.transform.GetChild (0);
+		content.DOScale (new Vector3 (0.5f, 0.5f, 1f), 0.3f).From ().SetEase (Ease.OutBack);
 		go.transform.FindChild ("content/info").GetComponent<Text> ().text = info;
 	}
 
